@@ -106,7 +106,7 @@ public class BROGameScript : MonoBehaviour
 		superTimer = 0f;
 		multipl = 1.25f;
 		superSound = itemSound [1];
-		BROAudioScript.Instance.PlayLoopSound (superSound, 0.0f, string.Empty);
+		SoundPlayer.Instance.PlayLoopSound (superSound, 0.0f, string.Empty);
 		EnabledScreen (0);
 
 		isSuper = true;
@@ -125,7 +125,7 @@ public class BROGameScript : MonoBehaviour
 		currentShoot.bulletPrefab = prefabsForWebShoot [2];
 		superTimer = 0f;
 		superSound = itemSound [2];
-		BROAudioScript.Instance.PlayLoopSound (superSound, 0.0f, string.Empty);
+		SoundPlayer.Instance.PlayLoopSound (superSound, 0.0f, string.Empty);
 		multipl = 1.5f;
 		EnabledScreen (1);
 
@@ -143,7 +143,7 @@ public class BROGameScript : MonoBehaviour
         }
 		superSound = itemSound [3];
 		currentShoot.bulletPrefab = prefabsForWebShoot [3];
-		BROAudioScript.Instance.PlayLoopSound (superSound, 0.0f, string.Empty);
+		SoundPlayer.Instance.PlayLoopSound (superSound, 0.0f, string.Empty);
 		superTimer = 0f;
 		multipl = 2.0f;
 		EnabledScreen (2);
@@ -160,8 +160,8 @@ public class BROGameScript : MonoBehaviour
 	{
 		// The per-item sound is optional, but webScreenSound plays on every shot.
 		if (itemSound [indexShoot] != null)
-			BROAudioScript.Instance.PlaySound (itemSound [indexShoot]);
-		BROAudioScript.Instance.PlaySound (webScreenSound);
+			SoundPlayer.Instance.PlaySound (itemSound [indexShoot]);
+		SoundPlayer.Instance.PlaySound (webScreenSound);
 		currentShoot.Shoot ();
 
 	}
@@ -207,7 +207,7 @@ public class BROGameScript : MonoBehaviour
 			if (superTimer >= maxSuperTime) {
 				currentShoot.bulletPrefab = prefabsForWebShoot [0];
 				DisabledScreen ();
-				BROAudioScript.Instance.StopLoopSound (string.Empty);
+				SoundPlayer.Instance.StopLoopSound (string.Empty);
 				isBlocked = false;
 
 				foreach (ButtonsScript superButton in superButtons) {
