@@ -187,6 +187,8 @@ public class DD_Game : MonoBehaviour {
         {
             ManagementControl.Instance.cardboardCanvas.SetActive(false);
             ManagementControl.Instance.cardboardMoveButton.SetActive(true);        }
+        gameState = GameState.Starded;
+        SoundPlayer.Instance.PlayLoopSound(airplaneFlySound);
     }
 
     /// <summary>
@@ -223,22 +225,6 @@ public class DD_Game : MonoBehaviour {
             gamePhase++;
             PhaseEffects();
         }
-
-        if (isStart == true)
-        {
-
-            if (timeInSeconds > 0)
-            {
-                timeInSeconds -= Time.deltaTime;
-            }
-            else
-            {
-                GameOver();
-                isStart = false;
-            }
-            UpdateTime();
-        }
-
     }
 
     void UpdateTime()

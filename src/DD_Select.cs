@@ -80,8 +80,7 @@ public class DD_Select : MonoBehaviour {
     #region[Show Containers]
     public void ShowSelect()
     {
-        // Only the game and end-game containers are hidden here. The select container keeps
-        // whatever state it already has.
+        this.selectContainer.SetActive(true);
         this.gameContainer.SetActive(false);
         this.endGameContainer.SetActive(false);
     }
