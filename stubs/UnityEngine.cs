@@ -528,7 +528,7 @@ namespace UnityEngine
 			try {
 				m.Invoke (b, m.GetParameters ().Length == 0 ? null : new [] { value });
 			} catch (TargetInvocationException e) {
-				Print ("error in " + b.GetType ().Name + "." + method + ": " + e.InnerException);
+				Print ("error in " + b.GetType ().Name + "." + method + ": " + e.InnerException.Message);
 			}
 		}
 
