@@ -79,7 +79,7 @@ public class BROSelectScript : MonoBehaviour
 
     public void Load()
     {
-        if (itemIndex != 3 || itemIndex != 5)
+        if (itemIndex != 3 && itemIndex != 5)
             BROGameScript.Instance.Open(this.itemIndex);
 
         this.CloseSelect();

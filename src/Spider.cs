@@ -76,7 +76,7 @@ public class Spider : MonoBehaviour
 					tween.PlayForward();
 					if (hit.transform.tag == "Building")
 					{
-						GameObject web = Instantiate(webPrefab, hit.point + hit.normal * 0.1f, Quaternion.Euler(hit.normal.x, hit.normal.y - 50, hit.normal.z));
+						GameObject web = Instantiate(webPrefab, hit.point + hit.normal * 0.1f, Quaternion.LookRotation(hit.normal));
 						// The web outlives the pull by half a second.
 						Destroy(web, tween.duration + 0.5f);
 					}

@@ -208,11 +208,12 @@ namespace UnityEngine
 		public override string ToString () => FormattableString.Invariant ($"({x:0.##}, {y:0.##}, {z:0.##})");
 	}
 
-	/// <summary>Kept as Euler angles in degrees; only Euler and a transform's forward read it.</summary>
+	/// <summary>Kept as Euler angles in degrees; made by Euler or LookRotation, read by a transform's forward.</summary>
 	public struct Quaternion
 	{
 		public Vector3 eulerAngles;
 		public static Quaternion Euler (float x, float y, float z) => new Quaternion { eulerAngles = new Vector3 (x, y, z) };
+		public static Quaternion LookRotation (Vector3 forward) => Euler (-MathF.Asin (forward.y) * 180f / MathF.PI, MathF.Atan2 (forward.x, forward.z) * 180f / MathF.PI, 0f);
 	}
 
 	public struct Ray

@@ -158,7 +158,7 @@ public class GameTests : SceneTest
 		Near (new Vector3 (0f, 1.6f, 17f), Get<TweenPosition> ("player").to);
 		Assert.False (Spider.I.Net.toGround);
 		Assert.True (Object ("net").activeSelf);
-		Assert.Contains (Engine.objects, g => g.name == "web(Clone)");
+		Near (new Vector3 (0f, 0f, -1f), Engine.objects.Single (g => g.name == "web(Clone)").transform.forward);
 		Run ("wait 0.6");
 		Assert.False (Object ("net").activeSelf);
 		Run ("wait 0.5");
