@@ -88,8 +88,7 @@ public class Spider : MonoBehaviour
 				} else if (hit.transform.tag == "Bandit")
 				{
 					SoundPlayer.Instance.PlaySound(Bandit);
-					Bandit bandit = hit.collider.GetComponent<Bandit>();
-					bandit.Catch();
+					hit.collider.GetComponent<Bandit>().Catch();
 					RewardedVideoController.Instance.AddCurrency(DD_Game.Instance.baseReward, DD_Game.Instance.gameItemIndex);
 					Net.to = hit.point;
 					Net.Set(true);
